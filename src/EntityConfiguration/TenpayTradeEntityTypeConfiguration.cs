@@ -22,6 +22,7 @@ namespace Sysato.MP.Domain.EntityConfiguration
         public void Configure(EntityTypeBuilder<T> builder)
         {
             builder.ToTable(_tableName);
+            builder.HasKey(x => x.Code);
             // RowVersion is an int the entity increments itself, so saves conflict only if
             // UpdateRowVersion is called before each save.
             builder.Property(x => x.RowVersion).IsConcurrencyToken();
