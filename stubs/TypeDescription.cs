@@ -16,17 +16,17 @@ namespace Sysato.TypeDescription
 
     public class PropertyDescriptorBuilder
     {
-        public Func<object, string> Formatter { get; private set; } = value => value?.ToString();
+        public Func<object, string> Formatter { get; private set; }
 
         /// <summary>
-        /// Shows a stored id as the Name of the TEnumeration with that Id, and the value as it is where none has it.
+        /// Shows a stored id as the Name of the TEnumeration with that Id; where none has it, Format shows the value as it is.
         /// </summary>
         public PropertyDescriptorBuilder AddEnumerationFormatter<TEnumeration>()
             where TEnumeration : Enumeration
         {
             var enumerations = typeof(TEnumeration).GetFields(BindingFlags.Public | BindingFlags.Static)
                 .Select(x => x.GetValue(null)).OfType<TEnumeration>().ToList();
-            Formatter = value => enumerations.FirstOrDefault(x => Equals(x.Id, value))?.Name ?? value?.ToString();
+            Formatter = value => enumerations.FirstOrDefault(x => Equals(x.Id, value))?.Name;
             return this;
         }
     }
@@ -47,7 +47,8 @@ namespace Sysato.TypeDescription
 
         public string Format(string propertyName, object value)
         {
-            return _properties.TryGetValue(propertyName, out var builder) ? builder.Formatter(value) : value?.ToString();
+            _properties.TryGetValue(propertyName, out var builder);
+            return builder?.Formatter?.Invoke(value) ?? value?.ToString();
         }
     }
 }
