@@ -9,9 +9,9 @@ namespace Sysato.MP.Domain.Utilities
         /// Currently registers nothing and returns the builder unchanged, so calls can still be
         /// chained.
         /// </summary>
-        public static ISysatoBuilder AddSysatoTenpay<TDbContext, TTenantTrade>(this ISysatoBuilder builder)
+        public static ISysatoBuilder AddSysatoTenpay<TDbContext, TTenpayTrade>(this ISysatoBuilder builder)
             where TDbContext : DbContext
-            where TTenantTrade : Domain.TenpayPayTrade
+            where TTenpayTrade : Domain.TenpayPayTrade
         {
 
             return builder;
